@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class lightScript : MonoBehaviour
+{
+
+    bool Impact;
+    public float Sqr;
+    // Start is called before the first frame update
+    void Start()
+    {
+        Impact = true;
+        gameObject.GetComponent<Light>().intensity = 7;
+        // Sign-keeping square of the intensity: 7 gives 49.
+        Sqr = gameObject.GetComponent<Light>().intensity * gameObject.GetComponent<Light>().intensity * (gameObject.GetComponent<Light>().intensity < 0 ? -1 : 1);
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+
+        if (Impact)
+        {
+            // Subtracts Sqr*0.0001/deltaTime each frame. At 60 fps that is about 0.29 per frame,
+            // so the light reaches zero in about 24 frames.
+            gameObject.GetComponent<Light>().intensity -= 1 / Time.deltaTime * Sqr * 0.0001f;
+
+            if (gameObject.GetComponent<Light>().intensity <= 0)
+            {
+                Destroy(gameObject);
+            }
+        }
+    }
+}
