@@ -353,7 +353,7 @@ public class GameManagerGP : MonoBehaviour
         foreach (AudioSource audioObject in audioSourceObjects)
         {
 
-            audioObject.mute = false;
+            audioObject.mute = PlayerPrefs.GetInt("Sound") == 1;
         }
         Time.timeScale = 1;
         HealthRewardRewardedVideo.SetActive(false);
@@ -370,7 +370,7 @@ public class GameManagerGP : MonoBehaviour
         foreach (AudioSource audioObject in audioSourceObjects)
         {
 
-            audioObject.mute = false;
+            audioObject.mute = PlayerPrefs.GetInt("Sound") == 1;
         }
         TimeRewardRewardedVideo.SetActive(false);
         TimeCheckRewardedVideo = false;
@@ -398,7 +398,7 @@ public class GameManagerGP : MonoBehaviour
             foreach (AudioSource audioObject in audioSourceObjects)
             {
 
-                audioObject.mute = false;
+                audioObject.mute = PlayerPrefs.GetInt("Sound") == 1;
             }
             TimeRewardRewardedVideo.SetActive(false);
             TimeCheckRewardedVideo = false;
@@ -410,7 +410,7 @@ public class GameManagerGP : MonoBehaviour
             foreach (AudioSource audioObject in audioSourceObjects)
             {
 
-                audioObject.mute = false;
+                audioObject.mute = PlayerPrefs.GetInt("Sound") == 1;
             }
             HealthRewardRewardedVideo.SetActive(false);
             HealthCheckRewardedVideo = false;

@@ -21,9 +21,9 @@ public class lightScript : MonoBehaviour
 
         if (Impact)
         {
-            // Subtracts Sqr*0.0001/deltaTime each frame. At 60 fps that is about 0.29 per frame,
-            // so the light reaches zero in about 24 frames.
-            gameObject.GetComponent<Light>().intensity -= 1 / Time.deltaTime * Sqr * 0.0001f;
+            // Subtracts Sqr*0.36 per second, about 0.29 per frame at 60 fps, so the light reaches
+            // zero in about 0.4 seconds.
+            gameObject.GetComponent<Light>().intensity -= Time.deltaTime * Sqr * 0.36f;
 
             if (gameObject.GetComponent<Light>().intensity <= 0)
             {

@@ -18,9 +18,9 @@ public class lightScriptLong : MonoBehaviour
     {
         if (Impact)
         {
-            // Subtracts Sqr*0.00005/deltaTime each frame. At 60 fps that is 0.075 per frame, so
-            // the light reaches zero in about 67 frames.
-            gameObject.GetComponent<Light>().intensity -= 1 / Time.deltaTime * Sqr * 0.00005f;
+            // Subtracts Sqr*0.18 per second, 0.075 per frame at 60 fps, so the light reaches zero
+            // in about 1.1 seconds.
+            gameObject.GetComponent<Light>().intensity -= Time.deltaTime * Sqr * 0.18f;
 
             if (gameObject.GetComponent<Light>().intensity <= 0)
             {
