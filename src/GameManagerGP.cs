@@ -86,7 +86,7 @@ public class GameManagerGP : MonoBehaviour
         Time.timeScale = 1;
 
         Screen.SetResolution(1280, 800, true);
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         StartPanel.SetActive(true);
         // Play stays frozen behind the start panel until startButton sets timeScale back to 1.
         Time.timeScale = 0;
@@ -150,8 +150,8 @@ public class GameManagerGP : MonoBehaviour
             if (PlayerPrefs.GetInt("unlocklevel") == i)
             {
                 StartMissionText.text = objectiveTextStrings[i];
-                healthSlider.GetComponent<Slider>().maxValue = 30;
-                healthSlider.value = healthSlider.GetComponent<Slider>().maxValue;
+                healthSlider.maxValue = 30;
+                healthSlider.value = healthSlider.maxValue;
                 MyTimer = setTimer[i];
                 Levels[i].SetActive(true);
                 player.transform.position = StartingPositions[i].position;
@@ -187,8 +187,7 @@ public class GameManagerGP : MonoBehaviour
         MyTimer -= Time.deltaTime;
         int Minuts = Mathf.FloorToInt(MyTimer / 60);
         int Second = Mathf.FloorToInt(MyTimer - Minuts * 60);
-        string CombineMyTime = string.Format("{0:0}:{1:00}", Minuts, Second);
-        TimerText.text = CombineMyTime;
+        TimerText.text = string.Format("{0:0}:{1:00}", Minuts, Second);
         // The else branch keeps one Escape press from opening and closing the pause panel in the
         // same frame.
         if (!GamePausedPanel.activeInHierarchy)
@@ -283,7 +282,7 @@ public class GameManagerGP : MonoBehaviour
             screencap.ReadPixels(new Rect(0, 0, 1280, 800), 0, 0);
             screencap.Apply();
 
-            screnshot.GetComponent<Image>().sprite = Sprite.Create(screencap, new Rect(0, 0, screencap.width, screencap.height), new Vector2(0, 0));
+            screnshot.sprite = Sprite.Create(screencap, new Rect(0, 0, screencap.width, screencap.height), new Vector2(0, 0));
             check = false;
         }
         brake.SetActive(false);
@@ -348,7 +347,7 @@ public class GameManagerGP : MonoBehaviour
     /// </summary>
     public void My_RewardHealth()
     {
-        healthSlider.value = healthSlider.GetComponent<Slider>().maxValue;
+        healthSlider.value = healthSlider.maxValue;
         AudioSource[] audioSourceObjects = FindObjectsOfType<AudioSource>();
         foreach (AudioSource audioObject in audioSourceObjects)
         {
