@@ -53,12 +53,12 @@ public class GameManagerGP : MonoBehaviour
     public GameObject HealthRewardRewardedVideo;
     bool TimeCheckRewardedVideo;
     bool HealthCheckRewardedVideo;
-    bool check = true;
+    bool screenshotCheck = true;
     public Image screnshot;
     private Texture2D screencap;
     public RCC_MobileButtons rccMobileButtonsScript;
     public GameObject settingsPanel;
-    bool screncheck = true;
+    bool failCheck = true;
     /// <summary>
     /// The helper's events are static, so unsubscribing in OnDisable stops them from calling this
     /// manager after its scene unloads.
@@ -185,9 +185,9 @@ public class GameManagerGP : MonoBehaviour
         // The timer counts scaled time, so it stops while timeScale is 0. For example, 75.4 shows
         // as 1:15.
         MyTimer -= Time.deltaTime;
-        int Minuts = Mathf.FloorToInt(MyTimer / 60);
-        int Second = Mathf.FloorToInt(MyTimer - Minuts * 60);
-        TimerText.text = string.Format("{0:0}:{1:00}", Minuts, Second);
+        int Minutes = Mathf.FloorToInt(MyTimer / 60);
+        int Seconds = Mathf.FloorToInt(MyTimer - Minutes * 60);
+        TimerText.text = string.Format("{0:0}:{1:00}", Minutes, Seconds);
         // The else branch keeps one Escape press from opening and closing the pause panel in the
         // same frame.
         if (!GamePausedPanel.activeInHierarchy)
@@ -203,12 +203,12 @@ public class GameManagerGP : MonoBehaviour
             GamePausedPanel.SetActive(false);
             Time.timeScale = 1;
         }
-        // Empty cargo health fails the level. screncheck ensures PanelDelay starts only once
+        // Empty cargo health fails the level. failCheck ensures PanelDelay starts only once
         // across all three fail paths.
-        if (StockHealthSlider.value <= 0 && screncheck)
+        if (StockHealthSlider.value <= 0 && failCheck)
         {
             StartCoroutine(PanelDelay());
-            screncheck = false;
+            failCheck = false;
         }
 
         // Below 15 seconds the time offer appears, but only while its flag is still set and an ad
@@ -217,14 +217,14 @@ public class GameManagerGP : MonoBehaviour
         {
             if (MyTimer <= 0)
             {
-                if (screncheck)
+                if (failCheck)
                 {
                    // A completed level is not turned into a failure.
                    if(!GameCompletePanel.activeInHierarchy)
                     {
                       StartCoroutine(PanelDelay());
                     }
-                    screncheck = false;
+                    failCheck = false;
                 }
             }
 
@@ -245,13 +245,13 @@ public class GameManagerGP : MonoBehaviour
         {
             if (healthSlider.value <= 0)
             {
-                if (screncheck)
+                if (failCheck)
                 {
                     if (!GameCompletePanel.activeInHierarchy)
                     {
                         StartCoroutine(PanelDelay());
                     }
-                    screncheck = false;
+                    failCheck = false;
                 }
             }
             else if (HealthCheckRewardedVideo && ConsoliAds.Instance.IsRewardedVideoAvailable(RewardedVideoHelper.rewardedVideoAd))
@@ -272,7 +272,7 @@ public class GameManagerGP : MonoBehaviour
     /// </summary>
     public IEnumerator PanelDelay()
     {
-        if(check)
+        if(screenshotCheck)
         {
             // ReadPixels needs the finished frame, so this waits for end of frame. The 1280x800
             // rect matches the resolution set in Start.
@@ -283,7 +283,7 @@ public class GameManagerGP : MonoBehaviour
             screencap.Apply();
 
             screnshot.sprite = Sprite.Create(screencap, new Rect(0, 0, screencap.width, screencap.height), new Vector2(0, 0));
-            check = false;
+            screenshotCheck = false;
         }
         brake.SetActive(false);
         Gas.SetActive(false);

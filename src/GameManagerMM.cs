@@ -43,23 +43,23 @@ public class GameManagerMM : MonoBehaviour {
         }
         // FindObjectsOfType returns only active objects, so sources on inactive objects keep their
         // mute state.
-        AudioSource[] obj = FindObjectsOfType<AudioSource>();
+        AudioSource[] audioSourceObjects = FindObjectsOfType<AudioSource>();
         // "Sound" 0 means unmuted and is the default, and 1 means muted. Any other value leaves
         // every source unchanged.
         if (PlayerPrefs.GetInt("Sound",0) == 0)
         {
 
-            foreach (AudioSource a1 in obj)
+            foreach (AudioSource audioObject in audioSourceObjects)
             {
-                a1.mute = false;
+                audioObject.mute = false;
             }
         }
         else if (PlayerPrefs.GetInt("Sound") == 1)
         {
 
-            foreach (AudioSource a1 in obj)
+            foreach (AudioSource audioObject in audioSourceObjects)
             {
-                a1.mute = true;
+                audioObject.mute = true;
             }
         }
         if (PlayerPrefs.GetInt("next", 0) == 1)
@@ -100,22 +100,22 @@ public class GameManagerMM : MonoBehaviour {
     /// </summary>
     public void SoundOnOff()
     {
-        AudioSource[] obj = FindObjectsOfType<AudioSource>();
+        AudioSource[] audioSourceObjects = FindObjectsOfType<AudioSource>();
         if (PlayerPrefs.GetInt("Sound",0) == 0)
         {
             PlayerPrefs.SetInt("Sound", 1);
-            foreach (AudioSource a1 in obj)
+            foreach (AudioSource audioObject in audioSourceObjects)
             {
-                a1.mute = true;
+                audioObject.mute = true;
             }
             sound.GetComponent<Image>().sprite = soundOff;
         }
         else if (PlayerPrefs.GetInt("Sound") == 1)
         {
             PlayerPrefs.SetInt("Sound", 0);
-            foreach (AudioSource a1 in obj)
+            foreach (AudioSource audioObject in audioSourceObjects)
             {
-                a1.mute = false;
+                audioObject.mute = false;
             }
             sound.GetComponent<Image>().sprite = soundOn;
         }
